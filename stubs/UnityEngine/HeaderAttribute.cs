@@ -4,11 +4,8 @@ namespace UnityEngine
     [System.AttributeUsage(System.AttributeTargets.Field)]
     public class HeaderAttribute : System.Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 }
