@@ -186,7 +186,7 @@ namespace Example
             return station;
         }
 
-        private static T Powered<T>(T station, int maxPower) where T : Station, new()
+        private static T Powered<T>(T station, int maxPower) where T : Station
         {
             station.powerEnabled = true;
             station.maxPower = maxPower;
