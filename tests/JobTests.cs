@@ -332,9 +332,10 @@ namespace Tests
         public void TheProgramPlaysTypedLinesAndPrintsStatusLines()
         {
             FrameLoop.Reset();
-            Console.SetIn(new StreamReader(Path.Combine(AppContext.BaseDirectory, "../../../../example/play.txt")));
+            var input = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "../../../../example/play.txt"));
+            Console.SetIn(new StringReader(string.Join("\n", input)));
             var lines = Output(Program.Main).Split('\n', StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "../../../../example/play.txt")).Length, lines.Length);
+            Assert.Equal(input.Length, lines.Length);
             Assert.StartsWith("time 00 : 04 pace 3 integrity 10", lines.Last());
             Assert.Contains("Player 1 (-4.00, 0.70) Player 1 portrait 4 at Engine", lines.Last());
         }
