@@ -47,9 +47,26 @@ namespace Tests
             Run(1, "Up1");
             Assert.True(body.velocity.y < player.jumpSpeed - 1);
 
+            // Lifted off the floor and set back within the coyote time, the player stays grounded.
+            Run(60);
+            var x = player.transform.position.x;
+            player.transform.position = new Vector3(x, 2, 0);
+            Run(1);
+            Place(player, x);
+            Run(5);
+            Run(1, "Up1");
+            Assert.Equal(player.jumpSpeed, body.velocity.y);
+
             Run(60);
             scene.ceiling.transform.position = new Vector3(0, 1.95f, 0);
             Run(2);
+            Run(1, "Up1");
+            Assert.True(body.velocity.y <= 0);
+            // So does a head that loses the roof and finds it again within the coyote time.
+            scene.ceiling.transform.position = new Vector3(0, 3.5f, 0);
+            Run(1);
+            scene.ceiling.transform.position = new Vector3(0, 1.95f, 0);
+            Run(6);
             Run(1, "Up1");
             Assert.True(body.velocity.y <= 0);
         }

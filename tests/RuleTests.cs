@@ -34,6 +34,9 @@ namespace Tests
             drill.groundFires[0].Ignite();
             drill.IgniteInterior();
             Assert.True(drill.groundFires[1].IsIgnited());
+            // With everything burning, nothing more ignites.
+            drill.IgniteStation();
+            drill.IgniteInterior();
         }
 
         [Fact]

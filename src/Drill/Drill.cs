@@ -211,6 +211,12 @@ namespace Drill
         {
             // Only stations that are not already burning can be picked.
             var flammableStationsRandom = flammableStations.Where(station => !station.IsIgnited()).ToList();
+            // When every flammable station is already burning, nothing ignites and no sound plays.
+            if (flammableStationsRandom.Count == 0)
+            {
+                return;
+            }
+
             flammableStationsRandom[random.Next(flammableStationsRandom.Count)].Ignite();
             IgniteSound();
         }
@@ -219,6 +225,12 @@ namespace Drill
         {
             // Only ground fires that are not already burning can be picked.
             var flammableInteriorRandom = groundFires.Where(fire => !fire.IsIgnited()).ToList();
+            // When every ground fire is already burning, nothing ignites and no sound plays.
+            if (flammableInteriorRandom.Count == 0)
+            {
+                return;
+            }
+
             flammableInteriorRandom[random.Next(flammableInteriorRandom.Count)].Ignite();
             IgniteSound();
         }

@@ -51,13 +51,14 @@ namespace Player
             {
                 wallCount++;
 
-                // Only touches the player when the state actually changes.
+                // Only touches the player when the state actually changes, but a running grace
+                // period always stops.
                 if (! player.IsGrounded())
                 {
                     player.SetGrounded(true);
-                    falling = false;
-                    fallTime = 0;
                 }
+                falling = false;
+                fallTime = 0;
             }
         }
     

@@ -54,9 +54,9 @@ namespace Player
                 if (! player.IsRoofed())
                 {
                     UpdateRoofed(true);
-                    floating = false;
-                    floatTime = 0;
                 }
+                floating = false;
+                floatTime = 0;
             }
         }
     

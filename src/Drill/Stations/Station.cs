@@ -370,8 +370,8 @@ namespace Drill.Stations
         public bool CanIncreasePower()
         {
             // Power can only rise while spare reactor power exists, and it stays below both the
-            // current health and maxPower.
-            return availablePower > 0 && currentPower < currentHealth && currentPower < maxPower;
+            // truncated health and maxPower.
+            return availablePower > 0 && currentPower < GetCurrentHealth() && currentPower < maxPower;
         }
 
         public bool CanDecreasePower()
