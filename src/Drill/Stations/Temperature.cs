@@ -12,9 +12,7 @@ namespace Drill.Stations
         {
             // The indicator moves up from its origin in proportion to the temperature. At 1 it
             // sits at displayDistance.
-            Vector3 distance = new Vector3(0, displayDistance * temperature, 0);
-            temperatureIndicator.transform.localPosition = distance;
-            
+            temperatureIndicator.localPosition = new Vector3(0, displayDistance * temperature, 0);
         }
     }
 }
